@@ -179,11 +179,11 @@ namespace MyDLL
                 RegexOptions.Compiled | RegexOptions.IgnoreCase);
             str = Regex.Replace(str,
                 @"\[email](?<email>.+?)\[/email]",
-                "<a href='mailt${email}' target=_blank>${email}</a>",
+                "<a href='mailto:${email}' target=_blank>${email}</a>",
                RegexOptions.Compiled | RegexOptions.IgnoreCase);
             str = Regex.Replace(str,
                  @"\[email=(?<email>.+?)](?<name>.+?)\[/email]",
-                 "<a href='mailt${email}' target=_blank>${name}</a>",
+                 "<a href='mailto:${email}' target=_blank>${name}</a>",
                 RegexOptions.Compiled | RegexOptions.IgnoreCase);
             str = Regex.Replace(str,
                  @"\[flash](?<flash>.+?)\[/flash]",

@@ -10,7 +10,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Net.Sockets;
 using System.Web.Mail;
-using ScpClient;
 using System.Windows.Controls;
 using Microsoft.SqlServer.Server;
 using Microsoft.Win32;
