@@ -342,7 +342,7 @@ namespace MyDLL
             }
         }
 
-        private static string MD5(string str, int code)
+        public static string MD5(string str, int code)
         {
             if (code == 16)
             {

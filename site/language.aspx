@@ -1,0 +1,9 @@
+<%@ Page Language="C#" Inherits="language" %>
+<html>
+<head><title>Language</title></head>
+<body>
+<form id="form1" runat="server">
+
+</form>
+</body>
+</html>
