@@ -48,7 +48,8 @@ namespace Tests
             start.ErrorDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
             start.BeginOutputReadLine();
             start.BeginErrorReadLine();
-            for (DateTime end = DateTime.Now.AddMinutes(3); new Browser().Get("default.aspx") == null; Thread.Sleep(500))
+            Browser browser = new Browser();
+            for (DateTime end = DateTime.Now.AddMinutes(3); browser.Get("default.aspx") == null || browser.Status != 200; Thread.Sleep(500))
             {
                 if (DateTime.Now > end || start.HasExited)
                     throw new Exception("The site did not start:\n" + output);
