@@ -200,10 +200,10 @@ namespace Tests
             }
         }
 
-        static T ThroughProxy<T>(string page, Func<T> call, LocalServer server)
+        static T ThroughProxy<T>(string page, Func<T> call, LocalServer server, string encoding = "UTF-8")
         {
             IWebProxy proxy = WebRequest.DefaultWebProxy;
-            server.Body = Encoding.UTF8.GetBytes(page);
+            server.Body = Encoding.GetEncoding(encoding).GetBytes(page);
             WebRequest.DefaultWebProxy = new WebProxy(server.Url);
             try
             {
@@ -216,13 +216,17 @@ namespace Tests
         }
 
         [Fact]
-        public void SeoReadsThePageRank()
+        public void SeoParsesThePages()
         {
             using (LocalServer server = new LocalServer())
             {
                 Assert.Equal(7, ThroughProxy("<p>PageRank 7 out of 10</p>", () => seo.GetPR("example.com"), server));
                 Assert.Contains("GET http://rankwhere.com/google-page-rank.php?url=example.com ", server.Requests[0]);
                 Assert.Equal(-1, ThroughProxy("no rank", () => seo.GetPR("example.com"), server));
+                Assert.Equal(1234, ThroughProxy("约有 <b>1,234</b> 项结果", () => seo.GetGoogleWord("md5"), server));
+                Assert.Equal(0, ThroughProxy("<p>找不到和您的查询相符的结果", () => seo.GetGoogleSite("example.com"), server));
+                Assert.Equal(88, ThroughProxy("排名为&nbsp;<font color='red'>88</font></b>", () => seo.GetUrlAlexa("example.com"), server));
+                Assert.Equal(2, ThroughProxy("<font color=#008000>other.cn/ 网页 <font color=#008000>www.example.cn/ 快照", () => seo.GetBaiduPaiming("example.cn", "md5"), server, "GB2312"));
             }
         }
 
