@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using System.Web.Security;
 
 /// <summary>
 /// 网银在线支付，返回页为 netbank_receive.aspx
@@ -20,7 +19,7 @@ public class NetBank
         string v_amount = amount.ToString();
         string v_moneytype = "CNY";
         string v_url = new Uri(HttpContext.Current.Request.Url, "netbank_receive.aspx").ToString();
-        string v_md5info = FormsAuthentication.HashPasswordForStoringInConfigFile(v_amount + v_moneytype + v_oid + v_mid + v_url + key, "MD5").ToUpper();
+        string v_md5info = Common.md5(v_amount + v_moneytype + v_oid + v_mid + v_url + key, 32).ToUpper();
 
         return gateway + "?v_mid=" + v_mid + "&v_oid=" + v_oid + "&v_amount=" + v_amount + "&v_moneytype=" + v_moneytype
             + "&v_url=" + HttpUtility.UrlEncode(v_url) + "&v_md5info=" + v_md5info

@@ -73,16 +73,17 @@ namespace RalteNex.WebSite.BusinessRules
                 ip = ip * 256 + part;
             }
 
-            int low = 0, high = (Int(4, 4) - Int(0, 4)) / 7;
+            int first = Int(0, 4);
+            int low = 0, high = (Int(4, 4) - first) / 7;
             while (low < high)
             {
                 int middle = (low + high + 1) / 2;
-                if ((uint)Int(Int(0, 4) + middle * 7, 4) <= ip)
+                if ((uint)Int(first + middle * 7, 4) <= ip)
                     low = middle;
                 else
                     high = middle - 1;
             }
-            return Int(Int(0, 4) + low * 7 + 4, 3);
+            return Int(first + low * 7 + 4, 3);
         }
 
         bool Load()
