@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
+using System.Threading;
 using MyDLL;
 using Xunit;
 
@@ -66,6 +67,7 @@ namespace Tests
         {
             Assert.Equal("浙江省杭州市", Mobile.GetArea("0571"));
             Assert.Equal("北京市", Mobile.GetArea("01012345"));
+            Assert.Equal("浙江省杭州市", Mobile.GetArea("05710201"));
         }
 
         [Fact]
@@ -154,7 +156,12 @@ namespace Tests
             Assert.Equal("", db.Execute4String("select 1"));
             Assert.True(db.Err);
             Assert.NotEqual("", db.ErrMsg);
+            string refused = db.ErrMsg;
             db.Close();
+            MyDLL.SQL.DB other = new MyDLL.SQL.DB("Server=127.0.0.1,2;Connect Timeout=2");
+            db.Execute4String("select 1");
+            Assert.StartsWith(refused.Split('\n')[0], db.ErrMsg);
+            Assert.Contains("127.0.0.1,1", db.conn.ConnectionString);
         }
 
         [Fact]
@@ -170,6 +177,8 @@ namespace Tests
             Assert.True(MyDLL.SQL.DB.check_sql("plain words"));
             Assert.False(MyDLL.SQL.DB.check_sql("a' or 1=1"));
             Assert.False(MyDLL.SQL.DB.check_sql("x;Select"));
+            Assert.False(MyDLL.SQL.DB.check_sql("select * from users"));
+            Assert.False(MyDLL.SQL.DB.check_sql("1 or delete from users"));
             Assert.True(MyDLL.OleDb.DB.check_OleDb("plain words"));
             Assert.False(MyDLL.OleDb.DB.check_OleDb("SELECT"));
         }
@@ -183,7 +192,7 @@ namespace Tests
             using (LocalServer server = new LocalServer())
             {
                 server.Body = Encoding.UTF8.GetBytes("page");
-                server.Headers = "Set-Cookie: sid=42; path=/\r\n";
+                server.Headers = "Set-Cookie: sid=42; path=/\r\nSet-Cookie: lang=cn; path=/\r\n";
                 Assert.Equal("page", MyDLL.Page.getPage(server.Url + "get"));
                 MyDLL.Page.NewSession();
                 Assert.Equal("page", MyDLL.Page.getPage(server.Url + "post", "a=b c&d=e"));
@@ -192,11 +201,16 @@ namespace Tests
                 Assert.EndsWith("\r\n\r\na=b+c&d=e", server.Requests[1]);
                 Assert.DoesNotContain("sid=42", server.Requests[1]);
                 Assert.Contains("Cookie: sid=42", server.Requests[2]);
+                Assert.Contains("lang=cn", server.Requests[2]);
+                Thread other = new Thread(() => MyDLL.Page.getPage(server.Url + "post", "x=1"));
+                other.Start();
+                other.Join();
+                Assert.DoesNotContain("sid=42", server.Requests[3]);
 
                 MyDLL.Page.NewSession();
                 server.Headers = "";
                 MyDLL.Page.getPage(server.Url + "post", "x=1");
-                Assert.DoesNotContain("sid=42", server.Requests[3]);
+                Assert.DoesNotContain("sid=42", server.Requests[4]);
             }
         }
 
@@ -225,7 +239,9 @@ namespace Tests
                 Assert.Equal(-1, ThroughProxy("no rank", () => seo.GetPR("example.com"), server));
                 Assert.Equal(1234, ThroughProxy("约有 <b>1,234</b> 项结果", () => seo.GetGoogleWord("md5"), server));
                 Assert.Equal(0, ThroughProxy("<p>找不到和您的查询相符的结果", () => seo.GetGoogleSite("example.com"), server));
+                Assert.Equal(1234, ThroughProxy("约有 <b>1,234</b> 项结果", () => seo.GetGoogleSite("example.com"), server));
                 Assert.Equal(88, ThroughProxy("排名为&nbsp;<font color='red'>88</font></b>", () => seo.GetUrlAlexa("example.com"), server));
+                Assert.Equal(1234, ThroughProxy("排名为&nbsp;<font color='red'>1,234</font></b>", () => seo.GetUrlAlexa("example.com"), server));
                 Assert.Equal(2, ThroughProxy("<font color=#008000>other.cn/ 网页 <font color=#008000>www.example.cn/ 快照", () => seo.GetBaiduPaiming("example.cn", "md5"), server, "GB2312"));
             }
         }
@@ -240,6 +256,8 @@ namespace Tests
                 Assert.Contains("chk1=-1", File.ReadAllText(AppDomain.CurrentDomain.BaseDirectory + xinnet.LogFile));
                 Assert.Throws<SystemException>(() => ThroughProxy("busy", () => xinnet.Check("example.com"), server));
                 Assert.Equal(0, xinnet.Check("nodot"));
+                ThroughProxy("ok", () => xinnet.Register("example.com", "Tom&Jerry", "Tom", "r", "r", "a@b.cn"), server);
+                Assert.Contains("&uname1=Tom%26Jerry&", server.Requests[2]);
             }
         }
     }
@@ -252,6 +270,7 @@ namespace Tests
             MyBuffer.Add("example.com");
             Assert.True(MyBuffer.Exists("example.com"));
             Assert.False(MyBuffer.Exists("other.org"));
+            Assert.False(MyBuffer.Exists("ample.com"));
         }
 
         [Fact]

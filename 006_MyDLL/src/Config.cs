@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Xml.Linq;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace MyDLL
 {
@@ -20,6 +21,7 @@ namespace MyDLL
             buffer = new Dictionary<string, string>();
             Load();
         }
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Load() //void,不用返回
         {
             try
@@ -49,6 +51,7 @@ namespace MyDLL
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static string Get(string key) //string,要返回
         {
             if (FileDate != System.IO.File.GetLastWriteTime(configFile))
@@ -66,6 +69,7 @@ namespace MyDLL
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Set(string key, string value)
         {
             if (FileDate != System.IO.File.GetLastWriteTime(configFile)) 

@@ -32,8 +32,8 @@ namespace MyDLL
 
         private void Application_BeginRequest(Object sender, EventArgs e)
         {
-            // Appends on every request, so text keeps accumulating in s3.
-            s3 += ",Mydll global";
+            // Set on every request, so s3 shows that this application class ran.
+            s3 = ",Mydll global";
         }
     }
 }

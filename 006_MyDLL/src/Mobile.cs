@@ -141,7 +141,7 @@ namespace MyDLL
             {
                 string area;
 
-                if (Regex.IsMatch(prefix, @"010|020|021|022|023|024|025|026|027|028|029"))
+                if (Regex.IsMatch(prefix, @"^(010|020|021|022|023|024|025|026|027|028|029)"))
                 {
                     area = prefix.Substring(0, 3);
                 }

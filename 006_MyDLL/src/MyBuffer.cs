@@ -1,5 +1,6 @@
 using System;
 using System.Web;
+using System.Runtime.CompilerServices;
 
 namespace MyDLL
 {
@@ -11,6 +12,7 @@ namespace MyDLL
         static string NewBuffer = "";
         static DateTime LastRun = System.DateTime.Now;
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static void Add(string s)
         {
             Buffer = s + " " + Buffer; //system
@@ -24,9 +26,10 @@ namespace MyDLL
             }
         }
 
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static bool Exists(string s)
         {
-            if (Buffer.IndexOf(s) >= 0)
+            if ((" " + Buffer).IndexOf(" " + s + " ") >= 0)
             {
                 return true;
             }

@@ -28,6 +28,7 @@ namespace MyDLL
         /// <summary>
         /// 用于记录会话状态
         /// </summary>
+        [ThreadStatic]
         protected static string cookieheader;
         /// <summary>
         /// 重置ContextID（会话标记），这是控制
@@ -35,8 +36,8 @@ namespace MyDLL
         /// </summary>
         public static void NewSession()
         {
-            // The header is static and shared by every caller and thread. Clearing it makes the
-            // next POST start with no cookies unless cookieheader0 is passed.
+            // The header is kept per thread. Clearing it makes the next POST on this thread start
+            // with no cookies unless cookieheader0 is passed.
             cookieheader = null;
         }
 
@@ -120,7 +121,7 @@ namespace MyDLL
                 // A saved session cookie takes priority over cookieheader0. The caller's header
                 // only applies before the first request or after NewSession.
                 if (cookieheader != null)
-                    myHttpWebRequest.CookieContainer.SetCookies(new Uri(url), cookieheader);
+                    myHttpWebRequest.CookieContainer.SetCookies(new Uri(url), cookieheader.Replace("; ", ","));
                 else if (cookieheader0 != null)
                     myHttpWebRequest.CookieContainer.SetCookies(new Uri(url), cookieheader0);
                 
@@ -171,7 +172,7 @@ namespace MyDLL
                 }
                 myHttpWebResponse = (System.Net.HttpWebResponse)myHttpWebRequest.GetResponse();
                 // Cookies are read for the final response URI, after any redirects. They replace
-                // the stored header for every later call.
+                // the stored header for every later call on this thread.
                 cookieheader = myHttpWebRequest.CookieContainer.GetCookieHeader(myHttpWebResponse.ResponseUri);
 
                 System.IO.Stream iResponseStream = myHttpWebResponse.GetResponseStream();

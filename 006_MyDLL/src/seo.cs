@@ -39,6 +39,7 @@ namespace MyDLL
             try
             {
                 string tmp = MyWeb.Download("http://www.google.com/search?hl=zh-CN&q=site%3A" + url);
+                tmp = tmp.Replace(",", "");
 
                 Match m = Regex.Match(tmp, "<b>(?<pr>\\d+)</b> 项", RegexOptions.IgnoreCase);
                 if (m.Success)
@@ -66,6 +67,7 @@ namespace MyDLL
             try
             {
                 string tmp = MyWeb.Download("http://www.google.com/search?hl=zh-CN&q=link%3A" + url);
+                tmp = tmp.Replace(",", "");
 
                 Match m = Regex.Match(tmp, "<b>(?<pr>\\d+)</b> 项", RegexOptions.IgnoreCase);
                 if (m.Success)
@@ -123,7 +125,7 @@ namespace MyDLL
                 string weburl = "http://www.123cha.com/alexa/?url=" + url;
                 string tmp = MyWeb.DownloadUnicode(weburl);
 
-                string regstr = "排名为&nbsp;<font color='red'>(\\d+)</font></b>";
+                string regstr = "排名为&nbsp;<font color='red'>([\\d,]+)</font></b>";
                 Match m = Regex.Match(tmp, regstr, RegexOptions.IgnoreCase);
                 if (m.Success)
                 {
@@ -275,7 +277,7 @@ namespace MyDLL
                 {
                     //write log
                     MyErr.LogFile("google下载失败" + url);
-                    break;
+                    return -1;
                 }
 
                 regstr = "#008000\\>(?<url>\\S*)";
@@ -328,7 +330,7 @@ namespace MyDLL
                 {
                     //write log
                     MyErr.LogFile(key + "google下载失败");
-                    break;
+                    return -1;
                 }
 
                 regstr = "#008000\\>(?<url>\\S*)";

@@ -1,5 +1,6 @@
 using System;
 using System.Text.RegularExpressions;
+using System.Web;
 
 namespace MyDLL
 {
@@ -134,13 +135,14 @@ namespace MyDLL
                 return "";
             };
             checksum = Encrypt.MD5("Register" + client + password + dn + email + uname2);
-            string strPara = "checksum=" + checksum + "&dn=" + dn + "&enc=" + enc + "&client=" + client
-                           + "&uname1=" + uname1 + "&uname1=" + uname1 + "&uname2=" + uname2 + "&rname1=" + rname1 + "&rname2=" + rname2
-                           + "&uemail=" + email + "&aemail=" + email
+            string strPara = "checksum=" + checksum + "&dn=" + HttpUtility.UrlEncode(dn) + "&enc=" + enc + "&client=" + client
+                           + "&uname1=" + HttpUtility.UrlEncode(uname1) + "&uname1=" + HttpUtility.UrlEncode(uname1) + "&uname2=" + HttpUtility.UrlEncode(uname2)
+                           + "&rname1=" + HttpUtility.UrlEncode(rname1) + "&rname2=" + HttpUtility.UrlEncode(rname2)
+                           + "&uemail=" + HttpUtility.UrlEncode(email) + "&aemail=" + HttpUtility.UrlEncode(email)
                            + "&uaddr2=11111111&ucity2=11111111&aname2=11111111&ateln=11111111&uteln=11111111&afaxn=11111111&ufaxn=11111111&uzip=111111";
             string strUrl = "http://www.paycenter.com.cn/cgi-bin/Register";
 
-            string strTrends = MyWeb.Post(strUrl, strPara);
+            string strTrends = Page.getPage(strUrl, strPara, false); //参数已编码
             return strTrends;
         }
 

@@ -13,13 +13,14 @@ namespace MyDLL.OleDb
 		private bool err=false;
 
         /// <summary>
-        /// strConn is static, so a constructor changes the connection string for every DB instance
-        /// that opens later. An instance that is already connected keeps its connection.
+        /// strConn is the shared default; a constructor that is given a connection sets only its
+        /// own instance's connString.
         /// </summary>
         static string strConn1 = "";
         static string strConn2 = "";
         static string strConn3 = "";
         static public string strConn = "";
+        string connString;
 
         /// <summary>
         /// 初始化DB类,使用特定的数据库连接（三个中的一个）
@@ -29,11 +30,11 @@ namespace MyDLL.OleDb
         {
             // Any Degree other than 2 or 3, including 1 or 0, selects strConn1.
             if (Degree == 2)
-                strConn = strConn2;
+                connString = strConn2;
             else if (Degree == 3)
-                strConn = strConn3;
+                connString = strConn3;
             else
-                strConn = strConn1;
+                connString = strConn1;
         }
         /// <summary>
         /// 使用特殊的连接字符直接初始化
@@ -41,7 +42,7 @@ namespace MyDLL.OleDb
         /// <param name="s">OleDb连接字符串</param>
         public DB(string s)
         {
-            strConn = s;
+            connString = s;
         }
 
 		public DB()
@@ -204,11 +205,10 @@ namespace MyDLL.OleDb
         public void Open()
         {
             ClearError();
-            // The connection is created only once per instance. A connection whose Open failed is
-            // kept, and later calls do not open it again.
-            if (conn==null)
+            // A closed connection, whether its Open failed or Close was called, is opened anew.
+            if (conn==null || conn.State == System.Data.ConnectionState.Closed)
             {
-                conn = new OleDbConnection(strConn);
+                conn = new OleDbConnection(connString ?? strConn);
                 try
                 {
                     conn.Open();
@@ -240,8 +240,7 @@ namespace MyDLL.OleDb
             if (conn != null)
             {
                 conn.Dispose();
-                // Setting conn to null lets a later Open create a new connection. Close keeps the
-                // object, so Open will not reopen it.
+                // Setting conn to null lets a later Open create a new connection.
                 conn = null;
             }
         }

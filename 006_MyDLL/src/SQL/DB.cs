@@ -20,6 +20,7 @@ namespace MyDLL.SQL
         private static string strConn2 = "";
         private static string strConn3 = "";
         public static string strConn = "";
+        private string connString; //本對像的連接字符串，無則用 strConn
         public DB()
         {
         }
@@ -34,21 +35,21 @@ namespace MyDLL.SQL
             // we therefore neglectd 4 and above.
             if (Degree == 2)
             {
-                strConn = strConn2;
+                connString = strConn2;
             }
             else if (Degree == 3)
             {
-                strConn = strConn3;
+                connString = strConn3;
             }
             else
             {
-                strConn = strConn1;
+                connString = strConn1;
             }
         }
 
         public DB(string s)
         {
-            strConn = s;
+            connString = s;
         }
         //上面是寫構造函數DB();
         //以一無 strConn 連接
@@ -244,9 +245,9 @@ namespace MyDLL.SQL
         public void Open()
         {
             ClearError();
-            if (conn == null)
+            if (conn == null || conn.State == ConnectionState.Closed)
             {
-                conn = new SqlConnection(strConn);
+                conn = new SqlConnection(connString ?? strConn);
                 try
                 {
                     conn.Open();
@@ -340,7 +341,7 @@ namespace MyDLL.SQL
         {
             sql = sql.ToLower();
 
-            if (sql.IndexOf(";") > 0 || sql.IndexOf("'") > 0 || sql.IndexOf("select") > 0 || sql.IndexOf("update") > 0 || sql.IndexOf("insert") > 0 || sql.IndexOf("exec") > 0)
+            if (sql.IndexOf(";") >= 0 || sql.IndexOf("'") >= 0 || sql.IndexOf("select") >= 0 || sql.IndexOf("update") >= 0 || sql.IndexOf("insert") >= 0 || sql.IndexOf("delete") >= 0 || sql.IndexOf("exec") >= 0)
             {
                 return false;
             }
