@@ -8,7 +8,7 @@ public class NetBank
 {
     static string gateway = "https://pay3.chinabank.com.cn/PayGate";
     static string v_mid = "YOUR_MERCHANT_ID";
-    static string key = "YOUR_VERIFY_KEY";
+    static string key = System.Web.Configuration.WebConfigurationManager.AppSettings["NetBankKey"];
 
     /// <summary>
     /// 支付网关的地址，remark1 为用户邮箱，remark2 为 ip

@@ -90,6 +90,8 @@ namespace Tests
             Browser later = new Browser();
             later.Cookies.Add(new Uri(Site.Url), first.Cookie("user"));
             Assert.Contains(string.Format(Strings.AccountSummary, 1000, 0, 0), later.Get("history.aspx"));
+            later.Submit("login.aspx", "TextBoxEmail=" + email, "TextBoxPassword=secret12", "Button1=Login", "CheckBox1=");
+            Assert.Null(later.Cookie("user"));
 
             Browser forged = new Browser();
             forged.Cookies.Add(new Uri(Site.Url), new System.Net.Cookie("user", "email=" + email + "&password=nothex"));
@@ -180,7 +182,9 @@ namespace Tests
             Browser browser = LoggedIn(email);
             Assert.Contains("value=\"" + email + "\"", browser.Get("bank.aspx"));
             Assert.Equal("image/png", ContentType(browser, "code.aspx"));
-            Assert.Contains("*验证码错误", browser.Submit("bank.aspx", "TextBox3=张三", "TextBox5=wrong", "Button1=提交"));
+            string page = browser.Submit("bank.aspx", "TextBox2=123.45", "TextBox3=张三", "TextBox5=wrong", "Button1=提交");
+            Assert.Contains("*验证码错误", page);
+            Assert.Contains("value=\"123.45\"", page);
         }
 
         static string ContentType(Browser browser, string path)

@@ -27,7 +27,7 @@ public partial class netbank_receive : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        String verifyKey ="YOUR_VERIFY_KEY";
+        String verifyKey = System.Web.Configuration.WebConfigurationManager.AppSettings["NetBankKey"];
         v_oid = Request["v_oid"];
         v_pstatus = Request["v_pstatus"];
         v_pstring = Request["v_pstring"];
@@ -74,7 +74,7 @@ public partial class netbank_receive : System.Web.UI.Page
                     Response.Cookies["pay"].Expires=DateTime .Now.AddDays(1);
                 }
 
-                Response.Redirect("default.aspx");
+                Response.Redirect("default.aspx", false);
             }
             catch (Exception ee)
             {

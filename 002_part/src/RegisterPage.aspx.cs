@@ -65,8 +65,15 @@ public class RegisterPage : System.Web.UI.Page
         password = Common.md5(password, 32);
 
         RegistrationClient md5Server = new RegistrationClient();
-        string err = md5Server.Register(email, password, Request.UserHostAddress);
-        md5Server.Dispose();
+        string err;
+        try
+        {
+            err = md5Server.Register(email, password, Request.UserHostAddress);
+        }
+        finally
+        {
+            md5Server.Dispose();
+        }
 
         if (err == "")
         {

@@ -45,9 +45,12 @@ public class bank : System.Web.UI.Page
         }
         string strAmount = string.Format("{0:0.00}", amountpay);
         Label1.Text = strAmount;
-        TextBox2.Text = strAmount;
-        TextBox1.Text = Ouser.Email;
-        TextBox4.Text = DateTime.Now.ToString("MM月dd日HH点mm分");
+        if (!IsPostBack)
+        {
+            TextBox2.Text = strAmount;
+            TextBox1.Text = Ouser.Email;
+            TextBox4.Text = DateTime.Now.ToString("MM月dd日HH点mm分");
+        }
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
@@ -70,8 +73,14 @@ public class bank : System.Web.UI.Page
         try
         {
             Md5Server.data OData = new Md5Server.data();
-            OData.remit(strbankXml);
-            OData.Dispose();
+            try
+            {
+                OData.remit(strbankXml);
+            }
+            finally
+            {
+                OData.Dispose();
+            }
             Label3.Text = "汇款信息保存成功！请不要再次重复提交！";
             ImageBank.Visible = true;
         }

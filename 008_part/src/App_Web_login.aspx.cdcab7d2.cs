@@ -69,8 +69,8 @@ public class login : System.Web.UI.Page
             }
             else
             {
-                Response.Cookies["user"].Expires = DateTime.Now.AddDays(-1);
                 Response.Cookies.Remove("user");
+                Response.Cookies["user"].Expires = DateTime.Now.AddDays(-1);
             }
 
             if (user.type == 0)

@@ -18,7 +18,7 @@ namespace ASP
 
 		private void Application_Start(Object sender, EventArgs e)
 		{
-            MyDLL.SQL.DB.strConn = "Server=db2.example,14330;Database=md5;Uid=md5user;pwd=<db-password>;";
+            MyDLL.SQL.DB.strConn = System.Web.Configuration.WebConfigurationManager.ConnectionStrings["md5"].ConnectionString;
         }
 
 		private void Application_End(Object sender, EventArgs e)
@@ -58,6 +58,7 @@ namespace ASP
 						else
 						{
 							Response.Cookies.Remove("user");
+						Response.Cookies["user"].Expires = DateTime.Now.AddDays(-1);
 						}
 					}
 					catch

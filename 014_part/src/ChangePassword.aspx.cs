@@ -85,6 +85,8 @@ public class ChangePassword : System.Web.UI.Page, System.Web.SessionState.IRequi
                     else
                     {
                         User model = (User)Session["user"];
+                        model.Email = email;
+                        model.Password = password;
                         model.Balance = balance;
                     }
                     LiteralMsg.Text = Resources.@global.PasswordChangedOK;
