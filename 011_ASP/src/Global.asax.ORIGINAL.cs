@@ -58,7 +58,7 @@ namespace ASP
 						else
 						{
 							Response.Cookies.Remove("user");
-						Response.Cookies["user"].Expires = DateTime.Now.AddDays(-1);
+							Response.Cookies["user"].Expires = DateTime.Now.AddDays(-1);
 						}
 					}
 					catch
