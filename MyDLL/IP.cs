@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Text.RegularExpressions;
 
 namespace MyDLL
 {
@@ -117,7 +116,7 @@ namespace MyDLL
             //n1 n2 n3 n4
             //n1*256*256*256+n2*256*256+n3*256+n4
             Int64 intip = 0;
-            Int64 n1 = (Int64)int.Parse(M.Result("${n1}"));
+            Int64 n1 = int.Parse(M.Result("${n1}"));
             Int64 n2 = int.Parse(M.Result("${n2}"));
             Int64 n3 = int.Parse(M.Result("${n3}"));
             Int64 n4 = int.Parse(M.Result("${n4}"));

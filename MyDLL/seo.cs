@@ -321,7 +321,7 @@ namespace MyDLL
 
             for (int pagenum = 0; pagenum < 100; pagenum = pagenum + 10)
             {
-                url = url = "http://www.baidu.com/baidu?word=" + key + "&cl=3&rn=10&pn=" + pagenum.ToString();
+                url = "http://www.baidu.com/baidu?word=" + key + "&cl=3&rn=10&pn=" + pagenum.ToString();
                 try
                 {
                     html = MyWeb.Download(url, true);

@@ -15,7 +15,7 @@ public partial class Charge : System.Web.UI.Page, System.Web.SessionState.IRequi
   /// Returns the System.Web.Profile.DefaultProfile object for that represents
   /// the current user's profile.
   /// </summary>
-  protected new System.Web.Profile.DefaultProfile Profile {
+  protected System.Web.Profile.DefaultProfile Profile {
     get {
       return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
     }
@@ -52,7 +52,7 @@ public partial class Charge : System.Web.UI.Page, System.Web.SessionState.IRequi
     }
     User user=(User)Session["user"];
     // Each button charges a fixed amount: 100 here, 1000 in ImageButton3_Click.
-    string url=NetBank.GetUrl("",Request.UserHostAddress,user.Email,(int)100);
+    string url=NetBank.GetUrl("",Request.UserHostAddress,user.Email,100);
     Response.Redirect(url);
   } 
 
@@ -67,7 +67,7 @@ public partial class Charge : System.Web.UI.Page, System.Web.SessionState.IRequi
       return;
     }
     User user=(User)Session["user"];
-    string url=NetBank.GetUrl("",Request.UserHostAddress,user.Email,(int)1000);
+    string url=NetBank.GetUrl("",Request.UserHostAddress,user.Email,1000);
     Response.Redirect(url);
   } 
 }
