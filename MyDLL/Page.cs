@@ -10,12 +10,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Net.Sockets;
 using System.Web.Mail;
-using System.Windows.Controls;
-using Microsoft.SqlServer.Server;
-using Microsoft.Win32;
-using System.ServiceProcess;
-using System.Reflection.Emit;
-using System.Runtime.InteropServices;
 using System.Web;
 
 namespace MyDLL
@@ -129,7 +123,7 @@ namespace MyDLL
                 StringBuilder myStringBuilder = new StringBuilder();
                 // The separators are written literally and only the text between them is
                 // url-encoded. For example, "a=b c&d=e" is sent as "a=b+c&d=e".
-                char[] _=new char[]{'?','=','&'};
+                char[] separators=new char[]{'?','=','&'};
                 byte[] SourceBuf=null;
                 if (paramList != null && paramList != "")
                 {
@@ -138,7 +132,7 @@ namespace MyDLL
                         int c = 0;
                         while (c < paramList.Length)
                         {
-                            int len = paramList.IndexOfAny(_, c);
+                            int len = paramList.IndexOfAny(separators, c);
                             if (len == -1)
                             {
                                 myStringBuilder.Append(System.Web.HttpUtility.UrlEncode(paramList.Substring(c, paramList.Length - c)));
