@@ -93,10 +93,10 @@ namespace MyDLL
             }
             ip.DataPath = DataPath;
             ip.IP = IP;
-            string T= ip.IPLocation() + ip.ErrMsg;
+            string location= ip.IPLocation() + ip.ErrMsg;
             // This strips the "CZ88.NET" marker from the returned location text.
-            T = T.Replace("CZ88.NET", "");
-            return T;
+            location = location.Replace("CZ88.NET", "");
+            return location;
         }
 
         /// <summary>

@@ -43,9 +43,9 @@ namespace MyDLL
             string strUrl = "http://www.paycenter.com.cn/cgi-bin/Status";
             string strPara = "dn=" + dn + "&Enc=E&client=" + client;
 
-            string strTrends = MyWeb.Post(strUrl, strPara);
+            string strResult = MyWeb.Post(strUrl, strPara);
 
-            return strTrends;
+            return strResult;
         }
 
 
@@ -76,16 +76,16 @@ namespace MyDLL
             string strPara = "name=" + prefix + "&enc=" + enc + "&client=" + client + "&suffix=" + suffix;
             string strUrl = "http://www.paycenter.com.cn/cgi-bin/Check";
 
-            string strTrends = MyWeb.Post(strUrl, strPara);
-            MyErr.LogFile("Check:<br>url:" + strUrl + "；para=" + strPara + "；Result=" + strTrends, LogFile);
-            Match m = Regex.Match(strTrends, @"chk1\=(?<status>[-\d]{1,3})");
+            string strResult = MyWeb.Post(strUrl, strPara);
+            MyErr.LogFile("Check:<br>url:" + strUrl + "；para=" + strPara + "；Result=" + strResult, LogFile);
+            Match m = Regex.Match(strResult, @"chk1\=(?<status>[-\d]{1,3})");
             if (m.Success)
             {
                 return int.Parse(m.Result("${1}"));
             }
             else
             {
-                throw new System.SystemException(strTrends);
+                throw new System.SystemException(strResult);
             }
         }
 
@@ -142,8 +142,8 @@ namespace MyDLL
                            + "&uaddr2=11111111&ucity2=11111111&aname2=11111111&ateln=11111111&uteln=11111111&afaxn=11111111&ufaxn=11111111&uzip=111111";
             string strUrl = "http://www.paycenter.com.cn/cgi-bin/Register";
 
-            string strTrends = Page.getPage(strUrl, strPara, false); //参数已编码
-            return strTrends;
+            string strResult = Page.getPage(strUrl, strPara, false); //参数已编码
+            return strResult;
         }
 
         /// <summary>
@@ -176,9 +176,9 @@ namespace MyDLL
             string strPara = "enc=" + enc + "&client=" + client + "&name=" + dn + "&keyname=ExpireDate" + "&checksum=" + checksum;
             string strUrl = "http://www.paycenter.com.cn/cgi-bin/GetProductKey";
 
-            string strTrends = MyWeb.Post(strUrl, strPara);
-            MyErr.LogFile("GetDeleteDate:<br>url:" + strUrl + "；para=" + strPara + "；Result=" + strTrends, LogFile);
-            return strTrends;
+            string strResult = MyWeb.Post(strUrl, strPara);
+            MyErr.LogFile("GetDeleteDate:<br>url:" + strUrl + "；para=" + strPara + "；Result=" + strResult, LogFile);
+            return strResult;
         }
     }
 }
